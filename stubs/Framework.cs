@@ -1,6 +1,5 @@
 // Stand-in for the agent's framework library: the agent that loads plug-ins, and its annotations.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace Torritix.Client.Framework.Interfaces
@@ -25,14 +24,14 @@ namespace Torritix.Client.Framework.Common
     // Stand-in for the agent: holds the plug-ins it has loaded.
     public class Agent : IAgent
     {
-        public List<object> Plugins { get; } = new List<object>();
+        private readonly object[] _plugins;
 
         public Agent(params object[] plugins)
         {
-            Plugins.AddRange(plugins);
+            _plugins = plugins;
         }
 
-        public object GetPlugin(Type type) => Plugins.FirstOrDefault(type.IsInstanceOfType);
+        public object GetPlugin(Type type) => _plugins.FirstOrDefault(type.IsInstanceOfType);
     }
 }
 
