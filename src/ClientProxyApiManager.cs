@@ -16,7 +16,7 @@ namespace Torritix.SupportAssist.Client.Plugin.ProxyApi
     // ClientProxyApiManager plugin manager class.
     [PluginRequires(Id = "{7c9e6679-7425-40de-944b-e07fc1f90ae7}", Version = "1.0")]
     [SupportedOSPlatform("windows")]
-    [Plugin("{e94e0a47-afd9-411a-b95b-7e3c7e42dabb}", PluginName, Version = PluginVersion)]
+    [Plugin(PluginId, PluginName, Version = PluginVersion)]
     [Descriptor(Description = PluginDesc)]
     [Publisher(Name = PublisherCompany, Website = PublisherWebsite, Support = PublisherSupport)]
     [PublishedInterface(typeof(IClientProxyApi))]
