@@ -124,7 +124,7 @@ namespace Torritix.SupportAssist.Client.Plugin.ProxyApi
             {
                 // Only the message is logged, and the error is swallowed so the method still
                 // returns a completed task.
-                _logger.Error($"Error while fetching proxy configured in SupportAssist " + e.Message);
+                _logger.Error("Error while fetching proxy configured in SupportAssist " + e.Message);
             }
             // The value is already known here; Task.Run only wraps it to match the async contract.
             return Task.Run(() => proxy);
@@ -153,7 +153,7 @@ namespace Torritix.SupportAssist.Client.Plugin.ProxyApi
             }
             catch (Exception e)
             {
-                _logger.Error($"Error while fetching TenantId in SupportAssist " + e.Message);
+                _logger.Error("Error while fetching TenantId in SupportAssist " + e.Message);
             }
             // Like GetProxyAsync, errors never reach the caller; they only see the empty string.
             return Task.Run(() => tenantId);
