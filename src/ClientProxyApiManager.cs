@@ -91,8 +91,7 @@ namespace Torritix.SupportAssist.Client.Plugin.ProxyApi
 
             // Register returns the already built provider when called again, so restarting the
             // plugin reuses the same resolver.
-            var serviceProvider = ClientProxyApiDependencyResolver.Instance.Register(this._agent);
-            _pluginResolver = serviceProvider.GetService<IPluginResolver>();
+            _pluginResolver = ClientProxyApiDependencyResolver.Instance.Register(this._agent).GetService<IPluginResolver>();
         }
 
         /// <summary>
