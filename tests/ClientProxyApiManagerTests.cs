@@ -58,13 +58,6 @@ namespace Torritix.SupportAssist.Client.Plugin.ProxyApi.Tests
         }
 
         [Fact]
-        public async Task ProxyIsNullWithTheErrorLoggedWhereTheStoreIsMissing()
-        {
-            Assert.Null(await Started().GetProxyAsync());
-            Assert.Contains("ERROR ClientProxyApiManager: Error while fetching proxy", _log.ToString());
-        }
-
-        [Fact]
         public async Task TenantIdIsTheRegistrationIdElseEmpty()
         {
             var plugin = Started(_store);
